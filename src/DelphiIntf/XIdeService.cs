@@ -8,8 +8,6 @@ using Borland.Together.InternalAPI.IDEInterop;
 using Borland.Together.UiAPI;
 using Borland.Together.OpenAPI3.Model;
 using Borland.Together.OpenAPI3.Model.Elements;
-using Borland.Together.OpenAPI3.Model.Listeners;
-using Borland.Together.OpenAPI3.UI.Notification;
 using Borland.Together.OpenAPI3.SCI;
 using Branetec.Modeling.GenDocCLI.ProjectX;
 using Borland.Studio.ToolsAPI;

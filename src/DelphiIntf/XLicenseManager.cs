@@ -1,9 +1,7 @@
 using Borland.Together.InternalAPI.License;
 using System;
 using System.Windows.Forms;
-using Borland.Together.OpenAPI3.UI.Notification;
 using System.IO;
-using Borland.Together.Shared;
 using Microsoft.Win32;
 using Borland.Studio.Interop;
 

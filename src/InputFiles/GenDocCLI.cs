@@ -1,7 +1,5 @@
 namespace Branetec.Modeling.GenDocCLI {
     using Borland.Studio.ToolsAPI;
-    using Borland.Studio.Plugins;
-    using Branetec.Modeling.GenDoc;
     using Branetec.Modeling.GenDocCLI.ProjectX;
 	using Branetec.Modeling.GenDocCLI.Resources;
 

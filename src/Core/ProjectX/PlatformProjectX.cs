@@ -5,7 +5,6 @@ using VFS;
 using Borland.Studio.ToolsAPI;
 using System.IO;
 using Borland.Studio.Delphi;
-using Borland.Studio.ToolsAPI.Xml;
 using Borland.Together.OpenAPI3.IDECore.Project;
 using Borland.SCI;
 

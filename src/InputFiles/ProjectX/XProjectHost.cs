@@ -44,9 +44,9 @@ namespace Branetec.Modeling.GenDocCLI.ProjectX {
                 FileInfo pfi = new FileInfo(prj.FullFileName);
 
                 if(buildConfiguration != null && buildConfiguration != String.Empty)
-                    prj.SetProperty("Config", buildConfiguration);
+                    prj.GlobalProperties.SetProperty("Config", buildConfiguration);
 
-                OTABuildConfiguration cfg = new OTABuildConfiguration(prj.EvaluatedProperties["Config"].FinalValue);
+                OTABuildConfiguration cfg = new OTABuildConfiguration(prj.EvaluatedProperties["Config"]?.FinalValue);
                 cfg.Define(prj.EvaluatedProperties);
                 Microsoft.Build.BuildEngine.BuildProperty type = prj.EvaluatedProperties["ProjectType"];
                 if(type != null && type.Value.StartsWith("Cpp")) {
@@ -58,7 +58,7 @@ namespace Branetec.Modeling.GenDocCLI.ProjectX {
                     foreach(Microsoft.Build.BuildEngine.BuildItem bf in big) {
                         switch(bf.Name) {
                             case "Projects":
-                                LoadProject(CombinePath(pfi.Directory.FullName, bf.Include), buildConfiguration, out errmsg);
+                                project = LoadProject(CombinePath(pfi.Directory.FullName, bf.Include), buildConfiguration, out errmsg) ?? project;
                                 break;
                             case "DelphiCompile":
                             case "DCCReference":

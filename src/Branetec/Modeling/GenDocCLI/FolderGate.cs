@@ -2,8 +2,6 @@ using System;
 using System.Reflection;
 using System.IO;
 using Borland.SCI;
-using Borland.SCI.Collections;
-using Borland.SCI.Model.Language;
 using System.Reflection.Emit;
 using Borland.SCI.Impl;
 using Branetec.Modeling.GenDocCLI;
@@ -43,14 +41,14 @@ namespace Branetec.Modeling.GenDocCLI
 
         public String GetExecutablePath()
         {
-            return new Uri(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase)).LocalPath;
+            return Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
         }
 
         public String GetApplicationHome()
         {
             String myLanguage = LocaleUtil.MyLanguage;
             String relativePath = @"..\ObjRepos\" + myLanguage + "\\QA";
-            System.IO.DirectoryInfo path = new System.IO.DirectoryInfo(System.IO.Path.Combine(new Uri(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase)).LocalPath, relativePath));
+            System.IO.DirectoryInfo path = new System.IO.DirectoryInfo(System.IO.Path.Combine(GetExecutablePath(), relativePath));
             return trimLastSlash(path.FullName);
         }
 
@@ -58,17 +56,18 @@ namespace Branetec.Modeling.GenDocCLI
         {
             String myLanguage = LocaleUtil.MyLanguage;
             String relativePath = @"..\ObjRepos\" + myLanguage + "\\GenDoc";
-            System.IO.DirectoryInfo path = new System.IO.DirectoryInfo(System.IO.Path.Combine(new Uri(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase)).LocalPath, relativePath));
+            System.IO.DirectoryInfo path = new System.IO.DirectoryInfo(System.IO.Path.Combine(GetExecutablePath(), relativePath));
             return trimLastSlash(path.FullName);
         }
 
         public static String trimLastSlash(String s)
         {
-            s = s.Trim().Replace("/", @"\");
-            s = s.Replace("\\\\", "\\");
-            if (s.EndsWith(@"\"))
+            String sep = Path.DirectorySeparatorChar.ToString();
+            s = s.Trim().Replace("/", sep);
+            s = s.Replace(sep + sep, sep);
+            if (s.EndsWith(sep))
                 s = s.Substring(0, s.Length - 1);
-            if (s.StartsWith(@"\"))
+            if (s.StartsWith(sep) && sep == @"\")
                 s = s.Substring(1);
             return s;
         }
@@ -133,7 +132,7 @@ namespace Branetec.Modeling.GenDocCLI
             String bds;
             if ((bds = Environment.GetEnvironmentVariable(EnvironmentVariables.BDS)) == null)
             {
-                DirectoryInfo path = new DirectoryInfo(new Uri(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase)).LocalPath);
+                DirectoryInfo path = new DirectoryInfo(GetExecutablePath());
                 bds = path.Parent.FullName;
                 Environment.SetEnvironmentVariable(EnvironmentVariables.BDS, bds);
             }

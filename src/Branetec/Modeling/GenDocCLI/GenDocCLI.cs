@@ -3,18 +3,14 @@ using System.ComponentModel.Design;
 using System.IO;
 
 using Borland.SCI;
-using Borland.SCI.Collections;
-using Borland.SCI.Model.Language;
 using Borland.SCI.Impl;
 using Borland.Studio.Delphi;
 using Borland.Studio.ToolsAPI;
 using Borland.Studio.ToolsAPI.Impl;
 using Borland.Together.InternalAPI.IDEInterop;
-using Borland.Together.InternalAPI.Config;
 using Borland.Together.InternalAPI;
 using Borland.Together.InternalAPI.License;
 using Borland.Together.OpenAPI3.Model.Elements;
-using Borland.Together.OpenAPI3.Model.Enums;
 using Borland.Together.OpenAPI3.Model.Utils;
 using Borland.Together.OpenAPI3.Model;
 using Borland.Together.OpenAPI3.IDECore.Output;
@@ -22,7 +18,6 @@ using Borland.Together.OpenAPI3.IDECore.Progress;
 using Borland.Together.OpenAPI3.IDECore;
 using Borland.Together.OpenAPI3.IDECore.Project;
 using Borland.Together.OpenAPI3.Config;
-using Borland.Together.OpenAPI3.SCI.SciHelperAccess;
 
 using Borland.Together.Core;
 using Borland.Together.Core.Plugin;
@@ -35,8 +30,6 @@ using Branetec.Modeling.GenDocCLI.Cardboard.Config;
 using Branetec.Modeling.GenDocCLI.ProjectX;
 using Branetec.Modeling.GenDocCLI.GenDoc;
 using System.Windows.Forms;
-using Branetec.Modeling.Core;
-using Branetec.Modeling.OpenAPI3.Model.Utils;
 using Branetec.Modeling.GenDocCLI.Resources;
 
 
@@ -140,7 +133,7 @@ namespace Branetec.Modeling.GenDocCLI
 
             if (options.isSet("v"))
             {
-                Console.Out.WriteLine(DocResources.GetString("verbose_using_config", XProjectHost.Projects[0].GetConfiguration(0).GetValue("Config")));
+                Console.Out.WriteLine(DocResources.GetString("verbose_using_config", ((IOTAProjectOptionsConfigurations)XProjectHost.Projects[0]).GetConfiguration(0).GetValue("Config")));
                 Console.Out.WriteLine(DocResources.GetString("verbose_unitpath"), cg.getUnitSearchPath());
                 Console.Out.WriteLine(DocResources.GetString("verbose_includepath"), cg.getIncludePath());
                 Console.Out.WriteLine(DocResources.GetString("verbose_defines"), cg.getDefines());
@@ -169,7 +162,7 @@ namespace Branetec.Modeling.GenDocCLI
 
             // load uml model from projects, export it
             ModelExporter exp = new ModelExporter(options);
-            exp.export(outputPath);
+            success = exp.export(outputPath);
 
 
             foreach (SciProject p in SciModelAccess.Model.Projects())

@@ -3,7 +3,6 @@ using System.IO;
 
 using Borland.Together.OpenAPI3.Model;
 using Borland.Together.OpenAPI3.Model.Elements;
-using Borland.Together.OpenAPI3.Model.Enums;
 
 using Borland.Together.GenDoc;
 using Branetec.Modeling.GenDocCLI.GenDoc;
