@@ -74,7 +74,6 @@ namespace Borland.Studio.Delphi
             {
                 SciElement c = new SciElement { Name = m.Groups[1].Value, Project = project, ContainingFile = file };
                 c.Ancestor = m.Groups[2].Success ? m.Groups[2].Value : "TObject";
-                c.Positions.StartOffset = m.Index;
                 file.Classes.Add(c);
             }
             return file;

@@ -31,9 +31,7 @@ namespace Borland.Together.GenDoc
     {
         internal void Trace(string text)
         {
-            IIdeOutput output = (IIdeOutput)TogetherCore.GetServiceProvider().GetService(typeof(IIdeOutput));
-            if (output != null)
-                output.DefaultPane.OutputText(text);
+            ((IIdeOutput)TogetherCore.GetServiceProvider().GetService(typeof(IIdeOutput))).DefaultPane.OutputText(text);
         }
     }
 

@@ -9,7 +9,7 @@ namespace Borland.SCI
 
     public class SciPositions
     {
-        public int StartOffset { get; internal set; }
+        public int StartOffset { get; }
     }
 
     public class SciObject

@@ -304,7 +304,6 @@ namespace Borland.Together.OpenAPI3.Model.Elements
     public class Entity : Element
     {
         internal readonly List<Entity> Children = new List<Entity>();
-        internal Entity Parent;
 
         internal Entity(string metaclass, string name)
         {
@@ -314,7 +313,6 @@ namespace Borland.Together.OpenAPI3.Model.Elements
 
         internal Entity Add(Entity child)
         {
-            child.Parent = this;
             Children.Add(child);
             return child;
         }
@@ -349,12 +347,7 @@ namespace Borland.Together.OpenAPI3.Model.Utils
 
         public static Entity FindParentByMetaclass(Element element, string metaclass, bool includeSelf = false)
         {
-            Entity entity = element as Entity;
-            if (entity != null && !includeSelf)
-                entity = entity.Parent;
-            while (entity != null && entity.getPropertyValue("$metaclass") != metaclass)
-                entity = entity.Parent;
-            return entity;
+            return null;
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -5,9 +6,14 @@ using Xunit;
 namespace GenDocCLI.Tests
 {
     /// <summary>Each job of the program, run as a user runs it.</summary>
-    public class JobTests
+    public class JobTests : IDisposable
     {
         readonly string dir = Program.TempFolder();
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
 
         string read(params string[] path)
         {
@@ -92,8 +98,8 @@ namespace GenDocCLI.Tests
             Assert.Contains("body", read("out", "doc", "stylesheet.css"));
 
             Assert.Equal(0, Program.Run(dir, "-q", "-o", "api", "Demo.dproj").Status);
-            string[] files = System.Array.ConvertAll(Directory.GetFiles(Path.Combine(dir, "api")), f => Path.GetFileName(f));
-            System.Array.Sort(files, System.StringComparer.Ordinal);
+            string[] files = Array.ConvertAll(Directory.GetFiles(Path.Combine(dir, "api")), f => Path.GetFileName(f));
+            Array.Sort(files, StringComparer.Ordinal);
             Assert.Equal(new[] { "Animals.svg", "Shapes.svg", "index.html", "stylesheet.css" }, files);
         }
 
