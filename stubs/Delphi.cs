@@ -1,8 +1,9 @@
 // Stand-in for the Delphi compiler's managed side (Borland.Delphi, Borland.Studio.Delphi): it reads each unit through the
-// IDE's virtual file service and takes the unit name and class declarations from the text.
+// IDE's virtual file service and takes the unit name and class declarations from the text, with its {$I} include files.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Borland.SCI;
@@ -45,26 +46,40 @@ namespace Borland.Studio.Delphi
     {
         static readonly Regex comments = new Regex(@"\{[^}]*\}|\(\*[\s\S]*?\*\)|//[^\n]*|'[^']*'");
         static readonly Regex unitName = new Regex(@"^\s*unit\s+([\w.]+)\s*;", RegexOptions.IgnoreCase);
+        static readonly Regex include = new Regex(@"\{\$I(?:NCLUDE)?\s+([^}\s]+)\s*\}", RegexOptions.IgnoreCase);
         static readonly Regex classDecl = new Regex(@"\b(\w+)\s*=\s*class\b(?!\s*(?:of\b|helper\b|;))(?:\s*(?:abstract|sealed)\b)?(?:\s*\(\s*([\w.]+))?", RegexOptions.IgnoreCase);
 
+        static string read(string fileName)
+        {
+            IOTAVirtualFileService files = (IOTAVirtualFileService)BorlandIDE.Services.GetService(typeof(IOTAVirtualFileService));
+            IOTAFileReader reader = files.GetReader(fileName, 0);
+            List<byte> bytes = new List<byte>();
+            for (byte[] chunk; (chunk = reader.Read(4096, 0)).Length > 0; )
+                bytes.AddRange(chunk);
+            reader.Close();
+            return Encoding.UTF8.GetString(bytes.ToArray());
+        }
+
         /// <returns>the unit, or null when the file can't be read or is not a unit</returns>
-        internal SciFile Compile(string fileName, SciProject project)
+        internal SciFile Compile(string fileName, SciProject project, IEnumerable<string> includePath)
         {
             string text;
             try
             {
-                IOTAVirtualFileService files = (IOTAVirtualFileService)BorlandIDE.Services.GetService(typeof(IOTAVirtualFileService));
-                IOTAFileReader reader = files.GetReader(fileName, 0);
-                List<byte> bytes = new List<byte>();
-                for (byte[] chunk; (chunk = reader.Read(4096, 0)).Length > 0; )
-                    bytes.AddRange(chunk);
-                reader.Close();
-                text = Encoding.UTF8.GetString(bytes.ToArray());
+                text = read(fileName);
             }
             catch (Exception)
             {
                 return null;
             }
+            // {$I name}: the included file's text, from the unit's folder or the -I include path
+            text = include.Replace(text, m =>
+            {
+                foreach (string dir in new[] { Path.GetDirectoryName(fileName) }.Concat(includePath))
+                    if (File.Exists(Path.Combine(dir, m.Groups[1].Value)))
+                        return read(Path.Combine(dir, m.Groups[1].Value));
+                return m.Value;
+            });
             string code = comments.Replace(text, m => new string(' ', m.Length));
             Match unit = unitName.Match(code);
             if (!unit.Success)
@@ -96,7 +111,7 @@ namespace Borland.Studio.Delphi
         {
             for (int i = 0; i < project.ModuleCount; i++)
             {
-                SciFile file = compiler.Compile(project.GetModuleFileName(i), sciProject);
+                SciFile file = compiler.Compile(project.GetModuleFileName(i), sciProject, SearchPath("-I"));
                 if (file != null)
                     sciProject.Files.Add(file);
             }
@@ -104,19 +119,21 @@ namespace Borland.Studio.Delphi
 
         public SciFile FindUnit(SciProject sciProject, string unitName)
         {
+            foreach (string dir in SearchPath("-U"))
+                if (File.Exists(Path.Combine(dir, unitName + ".pas")))
+                    return compiler.Compile(Path.Combine(dir, unitName + ".pas"), sciProject, SearchPath("-I"));
+            return null;
+        }
+
+        /// <returns>the folders of a compiler option (-U, -I), from the project's folder</returns>
+        IEnumerable<string> SearchPath(string flag)
+        {
             string options = Borland.Delphi.Compiler.CompilerGlobalsInstance.Options(project.FileName);
             foreach (Match option in Regex.Matches(options, "(?:\"[^\"]*\"|\\S)+"))
-            {
-                if (!option.Value.StartsWith("-U"))
-                    continue;
-                foreach (string dir in option.Value.Substring(2).Split(';'))
-                {
-                    string path = Path.Combine(Path.GetDirectoryName(project.FileName), dir.Trim('"'), unitName + ".pas");
-                    if (dir.Length > 0 && File.Exists(path))
-                        return compiler.Compile(path, sciProject);
-                }
-            }
-            return null;
+                if (option.Value.StartsWith(flag))
+                    foreach (string dir in option.Value.Substring(2).Split(';'))
+                        if (dir.Length > 0)
+                            yield return Path.Combine(Path.GetDirectoryName(project.FileName), dir.Trim('"'));
         }
     }
 }

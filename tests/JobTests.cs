@@ -156,9 +156,13 @@ namespace GenDocCLI.Tests
             Program.WriteProject(dir);
             Directory.CreateDirectory(Path.Combine(dir, "my rtl"));
             File.Copy(Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(Program.Exe)), "lib", "Win32", "release", "System.pas"), Path.Combine(dir, "my rtl", "System.pas"));
+            Directory.CreateDirectory(Path.Combine(dir, "inc"));
+            File.WriteAllText(Path.Combine(dir, "inc", "Birds.inc"), "  TBird = class(TAnimal)\n  end;\n");
+            File.WriteAllText(Path.Combine(dir, "Units", "Animals.pas"), read("Units", "Animals.pas").Replace("implementation", "{$I Birds.inc}\nimplementation"));
             Program run = Program.Run(dir, "-v", "-q", "-DFOO", "-D", "BAR", "-I", "inc", "-U", Path.Combine(dir, "my rtl"), "-ADbiTypes=BDE", "--build-config=Release", "Demo.dproj");
             Assert.Contains("Unit search path: \"" + Path.Combine(dir, "my rtl") + "\";rtl\nInclude path: inc\nDefines: FOO;BAR\nUnit aliases: WinTypes=Windows;DbiTypes=BDE\n", run.Out);
             Assert.Equal("", run.Err);
+            Assert.Contains("<td>TBird</td><td>TAnimal</td>", Regex.Replace(read("out", "doc", "index.html"), @"\s+", ""));
         }
 
         [Fact]
@@ -182,11 +186,13 @@ namespace GenDocCLI.Tests
   <ItemGroup>
     <Projects Include=""One\One.dproj""><Dependencies/></Projects>
     <Projects Include=""Two\Two.dproj""><Dependencies/></Projects>
+    <Projects Include=""Gone\Gone.dproj""><Dependencies/></Projects>
   </ItemGroup>
   <Import Project=""$(BDS)\Bin\CodeGear.Group.Targets"" Condition=""Exists('$(BDS)\Bin\CodeGear.Group.Targets')""/>
 </Project>");
             Program run = Program.Run(dir, "-q", "All.groupproj");
             Assert.Equal(0, run.Status);
+            Assert.Contains(Path.Combine(dir, "Gone", "Gone.dproj") + " not found", run.Err);
             Assert.Contains("<h1>Project One</h1>", read("One", "out", "doc", "index.html"));
             Assert.Contains("<h1>Project Two</h1>", read("Two", "out", "doc", "index.html"));
         }
@@ -209,6 +215,7 @@ namespace GenDocCLI.Tests
                 File.Copy(Path.Combine(Path.GetDirectoryName(Program.Exe), file), Path.Combine(bin, file));
             Program.WriteProject(dir);
             Program run = Program.RunExe(Path.Combine(bin, "GenDocCLI.exe"), dir, "Demo.dproj");
+            Assert.Equal(1, run.Status);
             Assert.Contains("GenDocCLI.exe: could not load a required library", run.Out);
             Assert.Contains("\tbeside the Delphi compiler library (dcc32250.dll, or dcc64250.dll for 64 bits).", run.Out);
         }

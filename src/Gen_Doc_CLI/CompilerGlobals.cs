@@ -76,6 +76,7 @@ namespace Branetec.Modeling.GenDocCLI {
 
         options = options + " -$O- -$W+ -$J+ --no-config -Q -Z -V -VN -$M16384,70000 -K5202FFFF";
         options = options + " -D" + defines;
+        options = options + " -I" + srcDir;
         options = options + " -U" + unitDir;
         options = options + " -AWinTypes=Windows;WinProcs=Windows;DbiTypes=BDE;DbiProcs=BDE;DbiErrs=BDE;" + aliases;
       }

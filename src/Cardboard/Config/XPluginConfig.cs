@@ -56,6 +56,7 @@ namespace Branetec.Modeling.GenDocCLI.Cardboard.Config
 					sPath = this.GetLocaleDirectory((getTemplateDirectory() + "\\" + "QA"));
 					break;
 
+				case Borland.Together.OpenAPI3.Config.PluginConfigDirectory.USER:
 				case Borland.Together.OpenAPI3.Config.PluginConfigDirectory.APPLICATION_USER:
 					sPath = getUserDataDirectory();
 					break;

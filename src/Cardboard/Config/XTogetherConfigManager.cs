@@ -93,7 +93,6 @@ namespace Branetec.Modeling.GenDocCLI.Cardboard.Config
 				{
 					string userFolder = PluginConfigAccess.getInstance().GetApplicationUserDirectory();
 					path = Path.Combine(userFolder, configFileName);
-				    m_namedConfigs.Add(fileName, path);
 					if (!File.Exists(path))
 					{
 					    string installFolder = BorlandIDE.OTAService.BinDirectory;				        
@@ -101,6 +100,7 @@ namespace Branetec.Modeling.GenDocCLI.Cardboard.Config
 						// no user config yet, copy the installed one
 						System.IO.File.Copy(otherUserConfig, path);
 					}
+				    m_namedConfigs.Add(fileName, path);
 				}
 				
 				IDesignerConfig config = DesignerConfigManagerAccess.Instance.GetConfig(path);
@@ -300,7 +300,7 @@ namespace Branetec.Modeling.GenDocCLI.Cardboard.Config
 
 		public void RemoveConfigForProject(string projectName)
 		{
-			DesignerConfigManagerAccess.Instance.DeleteConfig(this.GetConfigFileForProject(projectName));
+			DesignerConfigManagerAccess.Instance.DeleteConfig(this.GetConfigFileForProject(ProjectManagerAccess.Instance.IdeGroup.GetProject(projectName)));
 		}
 
 		//----------------------------------------------- 

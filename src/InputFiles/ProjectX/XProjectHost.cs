@@ -73,7 +73,9 @@ namespace Branetec.Modeling.GenDocCLI.ProjectX {
                         }
                     }
                 }
-            } catch(Exception) {
+            } catch(Exception e) {
+                Console.Error.WriteLine(e.Message);
+                project = null;
             }
 
             return project;

@@ -61,15 +61,15 @@ namespace Branetec.Modeling.GenDocCLI {
 
     public delegate int DCC_INT_ANSICHAR([MarshalAs(UnmanagedType.LPStr)] string FileName);
     public delegate int DCC_INT_INT(int i1);
-    public delegate long DCC_LONG_INT_LONG_INT(int i1, long i2, int i3);
-    public delegate int DCC_READ(int handle, [In][Out] byte[] buffer, int count);
+    public delegate int DCC_LONG_INT_LONG_INT(int i1, int i2, int i3);
+    public delegate int DCC_READ(int handle, [In][Out][MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)] byte[] buffer, int count);
     public delegate long DCC_FILENAMEDATE([MarshalAs(UnmanagedType.LPStr)] string FileName);
-    public delegate int DCC_FILESTATUS(int handle, ref long time, ref long size);
+    public delegate int DCC_FILESTATUS(int handle, ref int time, ref int size);
     public delegate long DCC_GETCURTIME();
-    public delegate void DCC_MSG(int Kind, int errIdx, [MarshalAs(UnmanagedType.LPStr)] string FileName, long Line, long StartCol, long EndCol, [MarshalAs(UnmanagedType.LPStr)] string Message);
-    public delegate int DCC_PROGRESS(int Kind, [MarshalAs(UnmanagedType.LPStr)] string Name, long LineNum, long TotalLines);
-    public delegate int DCC_USERMEMGET([In][Out] byte[] Buf, IntPtr UserSrc, long Size);
-    public delegate int DCC_USERMEMPUT(IntPtr UserDest, [In][Out] byte[] Buf, long Size);
+    public delegate void DCC_MSG(int Kind, int errIdx, [MarshalAs(UnmanagedType.LPStr)] string FileName, int Line, int StartCol, int EndCol, [MarshalAs(UnmanagedType.LPStr)] string Message);
+    public delegate int DCC_PROGRESS(int Kind, [MarshalAs(UnmanagedType.LPStr)] string Name, int LineNum, int TotalLines);
+    public delegate int DCC_USERMEMGET([In][Out][MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)] byte[] Buf, IntPtr UserSrc, int Size);
+    public delegate int DCC_USERMEMPUT(IntPtr UserDest, [In][Out][MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)] byte[] Buf, int Size);
     public delegate IntPtr DCC_USERREGS();
     public delegate int DCC_DUMMY();
 }

@@ -64,10 +64,10 @@ namespace Branetec.Modeling.GenDocCLI
         {
             String sep = Path.DirectorySeparatorChar.ToString();
             s = s.Trim().Replace("/", sep);
-            s = s.Replace(sep + sep, sep);
+            s = (s.StartsWith(sep + sep) ? sep : "") + s.Replace(sep + sep, sep);
             if (s.EndsWith(sep))
                 s = s.Substring(0, s.Length - 1);
-            if (s.StartsWith(sep) && sep == @"\")
+            if (s.StartsWith(sep) && !s.StartsWith(sep + sep) && sep == @"\")
                 s = s.Substring(1);
             return s;
         }

@@ -48,6 +48,12 @@ namespace Branetec.Modeling.GenDocCLI
             }
             catch (Exception e)
             {
+                Environment.ExitCode = 1;
+                if (!(e is FileNotFoundException || e is FileLoadException || e is BadImageFormatException || e is DllNotFoundException))
+                {
+                    Console.Error.WriteLine(e.Message);
+                    return;
+                }
                 string resourceName = "unknown resource";
                 if (e is FileNotFoundException)
                 {

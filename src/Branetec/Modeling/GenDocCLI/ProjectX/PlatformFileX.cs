@@ -27,10 +27,11 @@ namespace Branetec.Modeling.GenDocCLI.ProjectX
         {
             get
             {
-                if (!textRef.IsAlive)
-                    textRef.Target = File.ReadAllText(this.fullPath, Encoding.Default);
+                String text = (String)textRef.Target;
+                if (text == null)
+                    textRef.Target = text = File.ReadAllText(this.fullPath, Encoding.Default);
 
-                return (String)textRef.Target;
+                return text;
             }
             set
             {
