@@ -60,6 +60,12 @@ namespace Borland.Studio.Delphi
             return Encoding.UTF8.GetString(bytes.ToArray());
         }
 
+        /// <returns>the first folder's dir/name that exists, or null</returns>
+        internal static string Find(IEnumerable<string> dirs, string name)
+        {
+            return dirs.Select(dir => Path.Combine(dir, name)).FirstOrDefault(File.Exists);
+        }
+
         /// <returns>the unit, or null when the file can't be read or is not a unit</returns>
         internal SciFile Compile(string fileName, SciProject project, IEnumerable<string> includePath)
         {
@@ -75,10 +81,8 @@ namespace Borland.Studio.Delphi
             // {$I name}: the included file's text, from the unit's folder or the -I include path
             text = include.Replace(text, m =>
             {
-                foreach (string dir in new[] { Path.GetDirectoryName(fileName) }.Concat(includePath))
-                    if (File.Exists(Path.Combine(dir, m.Groups[1].Value)))
-                        return read(Path.Combine(dir, m.Groups[1].Value));
-                return m.Value;
+                string path = Find(new[] { Path.GetDirectoryName(fileName) }.Concat(includePath), m.Groups[1].Value);
+                return path == null ? m.Value : read(path);
             });
             string code = comments.Replace(text, m => new string(' ', m.Length));
             Match unit = unitName.Match(code);
@@ -109,9 +113,10 @@ namespace Borland.Studio.Delphi
 
         public void Parse(SciProject sciProject)
         {
+            List<string> includePath = SearchPath("-I").ToList();
             for (int i = 0; i < project.ModuleCount; i++)
             {
-                SciFile file = compiler.Compile(project.GetModuleFileName(i), sciProject, SearchPath("-I"));
+                SciFile file = compiler.Compile(project.GetModuleFileName(i), sciProject, includePath);
                 if (file != null)
                     sciProject.Files.Add(file);
             }
@@ -119,10 +124,8 @@ namespace Borland.Studio.Delphi
 
         public SciFile FindUnit(SciProject sciProject, string unitName)
         {
-            foreach (string dir in SearchPath("-U"))
-                if (File.Exists(Path.Combine(dir, unitName + ".pas")))
-                    return compiler.Compile(Path.Combine(dir, unitName + ".pas"), sciProject, SearchPath("-I"));
-            return null;
+            string path = CompilerFactory.Find(SearchPath("-U"), unitName + ".pas");
+            return path == null ? null : compiler.Compile(path, sciProject, SearchPath("-I").ToList());
         }
 
         /// <returns>the folders of a compiler option (-U, -I), from the project's folder</returns>
