@@ -13,19 +13,19 @@ namespace Branetec.Modeling.GenDocCLI
     public const string Arch = "32";
     public const string CompilerDll = "dcc32250.dll";
 
-    [DllImport("dcc32250.dll", EntryPoint = "DccInitialize", CallingConvention = CallingConvention.StdCall)]
+    [DllImport(CompilerDll, EntryPoint = "DccInitialize", CallingConvention = CallingConvention.StdCall)]
     static extern public void DccInitialize(ref Callbacks callbacks);
 
-    [DllImport("dcc32250.dll", EntryPoint = "CompilerInit0", CallingConvention = CallingConvention.StdCall)]
+    [DllImport(CompilerDll, EntryPoint = "CompilerInit0", CallingConvention = CallingConvention.StdCall)]
     static extern public void CompilerInit0();
 
-    [DllImport("dcc32250.dll", EntryPoint = "AddVirtualFile", CallingConvention = CallingConvention.StdCall)]
+    [DllImport(CompilerDll, EntryPoint = "AddVirtualFile", CallingConvention = CallingConvention.StdCall)]
     static extern public IntPtr AddVirtualFile([MarshalAs(UnmanagedType.LPStr)] string FileName, int handle, int ideAllocated);
 
-    [DllImport("dcc32250.dll", EntryPoint = "ClearUnitCache", CallingConvention = CallingConvention.StdCall)]
+    [DllImport(CompilerDll, EntryPoint = "ClearUnitCache", CallingConvention = CallingConvention.StdCall)]
     static extern public IntPtr ClearUnitCache();
 
-    [DllImport("dcc32250.dll", EntryPoint = "ClearPackageCache", CallingConvention = CallingConvention.StdCall)]
+    [DllImport(CompilerDll, EntryPoint = "ClearPackageCache", CallingConvention = CallingConvention.StdCall)]
     static extern public IntPtr ClearPackageCache();
   }
 

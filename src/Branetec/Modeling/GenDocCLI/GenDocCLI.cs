@@ -85,12 +85,12 @@ namespace Branetec.Modeling.GenDocCLI
             CliOptions options = new CliOptions(argv, avalableArgumentTypes);
             options.parse();
 
-            foreach (String s in options["-error-"])
+            foreach (String s in options[CliOptions.ERROR])
             {
                 Console.Error.WriteLine(DocResources.GetString("unknown_argument", s));
             }
 
-            if (options.isSet("help", "h"))
+            if (options.isSet(OptionNames.HELP, OptionNames.HELP_S))
             {
                 String s = DocResources.GetString("full_help", appName);
                 Console.WriteLine(s.Replace("\\t", "\t"));
@@ -119,7 +119,7 @@ namespace Branetec.Modeling.GenDocCLI
             Intialize.IDERegister();
 
             String resourceIdentifier;
-            if (XProjectHost.LoadProject(projectFileName, options.getValue("build-config"), out resourceIdentifier) == null)
+            if (XProjectHost.LoadProject(projectFileName, options.getValue(OptionNames.BUILD_CONFIG), out resourceIdentifier) == null)
             {
                 if (resourceIdentifier != null) Console.Error.WriteLine(DocResources.GetString(resourceIdentifier));
                 Console.Error.WriteLine(DocResources.GetString("project_load_fail", projectFileName));
@@ -189,7 +189,7 @@ namespace Branetec.Modeling.GenDocCLI
             spm.AddService(typeof(IIdeService), new XIdeServiceImpl());
             spm.AddService(typeof(ITogetherConfigManager), new XTogetherConfigManager());
             spm.AddService(typeof(IPluginConfig), new XPluginConfig());
-            spm.AddService(typeof(IIdeOutput), new XIdeOutputService(options.isSet("q", "quiet")));
+            spm.AddService(typeof(IIdeOutput), new XIdeOutputService(options.isSet(OptionNames.QUIET_S, OptionNames.QUIET)));
             spm.AddService(typeof(IIdeProgressIndicator), new XIdeProgressIndicator());
             LicenseManagerAccess.LicenseManager = new XLicenseManagerImpl();
             Borland.Together.Core.Plugin.PluginManager.SetPluginsConfig("GenDocPlugins.config");

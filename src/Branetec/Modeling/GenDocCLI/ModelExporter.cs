@@ -49,12 +49,12 @@ namespace Branetec.Modeling.GenDocCLI
                     return false;
                 }
 
-                if (options.isSet("without-navigation"))
+                if (options.isSet(OptionNames.NO_NAV))
                 {
                     optioner.Navigation = false;
                 }
 
-                if (options.isSet("without-diagrams"))
+                if (options.isSet(OptionNames.NO_DIAGRAMS))
                 {
                     optioner.GenerateImages = false;
                 }

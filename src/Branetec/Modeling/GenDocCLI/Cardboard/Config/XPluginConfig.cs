@@ -25,7 +25,7 @@ namespace Branetec.Modeling.GenDocCLI.Cardboard.Config
 			switch(enKind)
 			{
 				case Borland.Together.OpenAPI3.Config.PluginConfigDirectory.MODEL:
-					sPath = (this.getDirectory(Borland.Together.OpenAPI3.Config.PluginConfigDirectory.PLUGIN_INSTALLATION) + "\\" + "Config");
+					sPath = (this.getDirectory(Borland.Together.OpenAPI3.Config.PluginConfigDirectory.PLUGIN_INSTALLATION) + "\\" + CONFIG_FOLDER);
 					break;
 
 				case Borland.Together.OpenAPI3.Config.PluginConfigDirectory.PLUGIN_INSTALLATION:
@@ -36,24 +36,24 @@ namespace Branetec.Modeling.GenDocCLI.Cardboard.Config
 					string sUserData = this.getDirectory(Borland.Together.OpenAPI3.Config.PluginConfigDirectory.USER);
 					if (sUserData != null)
 					{
-						sPath = (sUserData + "\\" + "TgModel");
+						sPath = (sUserData + "\\" + MODEL_FOLDER);
 					}
 					break;
 
 				case Borland.Together.OpenAPI3.Config.PluginConfigDirectory.MODULE_CONFIG:
-					sPath = (this.getDirectory(Borland.Together.OpenAPI3.Config.PluginConfigDirectory.PLUGIN_INSTALLATION) + "\\" + "Modules");
+					sPath = (this.getDirectory(Borland.Together.OpenAPI3.Config.PluginConfigDirectory.PLUGIN_INSTALLATION) + "\\" + MODULES_FOLDER);
 					break;
 
 				case Borland.Together.OpenAPI3.Config.PluginConfigDirectory.DOCGEN:
-					sPath = this.GetLocaleDirectory((getTemplateDirectory() + "\\" + "GenDoc"));
+					sPath = this.GetLocaleDirectory((getTemplateDirectory() + "\\" + GENDOC_FOLDER));
 					break;
 
 				case Borland.Together.OpenAPI3.Config.PluginConfigDirectory.PATTERN:
-					sPath = this.GetLocaleDirectory((getTemplateDirectory() + "\\" + "Patterns"));
+					sPath = this.GetLocaleDirectory((getTemplateDirectory() + "\\" + PATTERNS_FOLDER));
 					break;
 
 				case Borland.Together.OpenAPI3.Config.PluginConfigDirectory.QA:
-					sPath = this.GetLocaleDirectory((getTemplateDirectory() + "\\" + "QA"));
+					sPath = this.GetLocaleDirectory((getTemplateDirectory() + "\\" + QA_FOLDER));
 					break;
 
 				case Borland.Together.OpenAPI3.Config.PluginConfigDirectory.USER:
