@@ -96,7 +96,7 @@ namespace Branetec.Modeling.GenDocCLI
  
             if (reference is Borland.Together.OpenAPI3.Model.Elements.Element)
             {
-                qaFolder = getProjectRootFolder(Borland.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciProject((getModelProjectEntity((Borland.Together.OpenAPI3.Model.Elements.Element)reference) as Borland.Together.OpenAPI3.Model.Elements.Element))) + @"\QA";
+                qaFolder = getProjectRootFolder(Borland.Together.OpenAPI3.SCI.SciHelperAccess.SciHelper.FindSciProject(getModelProjectEntity((Borland.Together.OpenAPI3.Model.Elements.Element)reference))) + @"\QA";
             }
             else if (reference is SciElement)
             {

@@ -156,7 +156,7 @@ namespace Branetec.Modeling.GenDocCLI
                 pp.setSciProject(sp);
                 ((IIdeClientService)ProjectManagerAccess.Instance).ProjectAdded(pp);
                 ProjectManagerAccess.Instance.AddProjectSupport(pp);
-                checkSystemUnit(sp as SciProject);
+                checkSystemUnit(sp);
             });
 
             if (systemObject == null)
@@ -185,7 +185,7 @@ namespace Branetec.Modeling.GenDocCLI
 
         private void bootstrap(CliOptions options)
         {
-            IServiceProviderManager spm = (IServiceProviderManager)(object)Borland.Together.Core.TogetherCore.GetServiceProvider();
+            IServiceProviderManager spm = (IServiceProviderManager)Borland.Together.Core.TogetherCore.GetServiceProvider();
             spm.AddService(typeof(IIdeService), new XIdeServiceImpl());
             spm.AddService(typeof(ITogetherConfigManager), new XTogetherConfigManager());
             spm.AddService(typeof(IPluginConfig), new XPluginConfig());

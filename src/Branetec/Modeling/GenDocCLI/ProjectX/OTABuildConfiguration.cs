@@ -68,7 +68,7 @@ namespace Branetec.Modeling.GenDocCLI.ProjectX {
 
         string IOTABuildConfiguration.GetValue(string PropName) {
             if (properties.ContainsKey(PropName))
-                return ((BuildProperty) properties[PropName]).FinalValue;
+                return properties[PropName].FinalValue;
             return null;
         }
 

@@ -92,7 +92,7 @@ namespace Branetec.Modeling.GenDocCLI.ProjectX {
         }
 
         public static PlatformProject GetProject(string projectName) {
-            return (PlatformProject) Projects.Find(delegate(PlatformProjectX p) { return p.Name == projectName; });
+            return Projects.Find(delegate(PlatformProjectX p) { return p.Name == projectName; });
         }
 
         public static IOTAProjectGroup MainProjectGroup {
@@ -103,7 +103,7 @@ namespace Branetec.Modeling.GenDocCLI.ProjectX {
 
         public static IOTAProject ActiveProject {
             get {
-                return (projects[0] as PlatformProjectX).IOTAProject;
+                return projects[0].IOTAProject;
             }
         }
 
