@@ -126,8 +126,8 @@ namespace Branetec.Modeling.GenDocCLI {
       return this[key].Length > 0;
     }
 
-    public bool isSet(string key, string kei) {
-      return isSet(key) || isSet(kei);
+    public bool isSet(string key, string otherKey) {
+      return isSet(key) || isSet(otherKey);
     }
 
     #region Utility methods

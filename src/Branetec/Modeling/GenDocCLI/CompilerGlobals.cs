@@ -6,7 +6,7 @@ using Branetec.Modeling.GenDocCLI.ProjectX;
 namespace Branetec.Modeling.GenDocCLI {
     class XCompilerGlobals : CompilerGlobals {
       private string unitDir;
-      private string srcDir;
+      private string includeDir;
       private string defines;
       private string aliases;
 
@@ -15,7 +15,7 @@ namespace Branetec.Modeling.GenDocCLI {
 
       public XCompilerGlobals(CliOptions options, PlatformProjectX project) {
         defines = joinQuoted(options["D"], project.Defines);
-        srcDir  = joinQuoted(options["I"], project.Includes);
+        includeDir = joinQuoted(options["I"], project.Includes);
         unitDir = joinQuoted(options["U"], project.UnitSearchPath);
 
         if (unitDir == string.Empty || unitDir == null)
@@ -29,7 +29,7 @@ namespace Branetec.Modeling.GenDocCLI {
       }
 
       internal string getIncludePath() {
-        return srcDir;
+        return includeDir;
       }
 
       internal string getDefines() {
@@ -45,13 +45,13 @@ namespace Branetec.Modeling.GenDocCLI {
       /// Joins arrays of strings into semicolon separated
       /// list of quoted values, skipping empty strings
       /// </summary>
-      /// <param name="ss">list of semicolon separated values</param>
-      /// <param name="zz">array of values</param>
+      /// <param name="first">list of semicolon separated values</param>
+      /// <param name="second">array of values</param>
       /// <returns>formatted output</returns>
-      private string joinQuoted(string[] ss, string[] zz) {
-        List<string> lst = new List<string>(ss.Length + zz.Length);
-        lst.AddRange(ss);
-        lst.AddRange(zz);
+      private string joinQuoted(string[] first, string[] second) {
+        List<string> lst = new List<string>(first.Length + second.Length);
+        lst.AddRange(first);
+        lst.AddRange(second);
 
         for (int i = 0; i < lst.Count;)
           if (lst[i].Length == 0) {
@@ -76,7 +76,7 @@ namespace Branetec.Modeling.GenDocCLI {
 
         options = options + " -$O- -$W+ -$J+ --no-config -Q -Z -V -VN -$M16384,70000 -K5202FFFF";
         options = options + " -D" + defines;
-        options = options + " -I" + srcDir;
+        options = options + " -I" + includeDir;
         options = options + " -U" + unitDir;
         options = options + " -AWinTypes=Windows;WinProcs=Windows;DbiTypes=BDE;DbiProcs=BDE;DbiErrs=BDE;" + aliases;
       }

@@ -77,12 +77,12 @@ namespace Branetec.Modeling.GenDocCLI
                 Environment.Exit(0);
             }
 
-            const String avalableArgumentTypes = "D:s;I:s;U:s;A:s;o:s;v:b;" + "h:b;help:b;" +
+            const String availableArgumentTypes = "D:s;I:s;U:s;A:s;o:s;v:b;" + "h:b;help:b;" +
                                                  "without-diagrams:b;without-navigation:b;" +
                                                  "quiet:b;q:b;" +
                                                  "build-config:s;";
 
-            CliOptions options = new CliOptions(argv, avalableArgumentTypes);
+            CliOptions options = new CliOptions(argv, availableArgumentTypes);
             options.parse();
 
             foreach (String s in options[CliOptions.ERROR])

@@ -16,7 +16,7 @@ namespace Branetec.Modeling.GenDocCLI.Cardboard
 {
 	public class XIdeServiceImpl : IIdeService
 	{
-		private System.Globalization.CultureInfo m_CurentCulture;
+		private System.Globalization.CultureInfo m_CurrentCulture;
 
 		private string[] supportedLanguages;
 
@@ -44,7 +44,7 @@ namespace Branetec.Modeling.GenDocCLI.Cardboard
 
 		public XIdeServiceImpl()
 		{
-			this.m_CurentCulture = LocaleUtil.MyCultureInfo;
+			this.m_CurrentCulture = LocaleUtil.MyCultureInfo;
 		}
 
 		public IIdeSolutionSpecific SolutionSpecific
@@ -73,9 +73,9 @@ namespace Branetec.Modeling.GenDocCLI.Cardboard
     /// <summary>
     /// Perform strict check-out (file according to source control system)
     /// </summary>
-    /// <param name="FullcachedGroupFileName"></param>
+    /// <param name="FullFileName"></param>
     /// <returns></returns>
-    public bool CheckOutFile(string FullcachedGroupFileName)
+    public bool CheckOutFile(string FullFileName)
     {
       return false; // not supported
     }
@@ -208,7 +208,7 @@ namespace Branetec.Modeling.GenDocCLI.Cardboard
 			return null;
 		}
 
-		public QuerySaveResult QEQS_QuerySaveFile(string cachedGroupFileName, bool NoSaveAs)
+		public QuerySaveResult QEQS_QuerySaveFile(string FileName, bool NoSaveAs)
 		{
       // Not supported currently - used for MDA projects only
 			return QuerySaveResult.QS_DidntSave; // not supported
@@ -325,7 +325,7 @@ namespace Branetec.Modeling.GenDocCLI.Cardboard
 		{
     }
 
-    public void CloseDiagram(string cachedGroupFileName, SaveChanges SaveFlag)
+    public void CloseDiagram(string FileName, SaveChanges SaveFlag)
 		{
     }
 
@@ -465,11 +465,11 @@ namespace Branetec.Modeling.GenDocCLI.Cardboard
     {
       get
       {
-        return this.m_CurentCulture;
+        return this.m_CurrentCulture;
       }
       set
       {
-        this.m_CurentCulture = value;
+        this.m_CurrentCulture = value;
       }
     }
 

@@ -350,24 +350,24 @@ namespace Branetec.Modeling.GenDocCLI.ProjectX
 
 
         private string calculateModelSupportPath() {
-            string modelSuppportPath = null;
+            string modelSupportPath = null;
             foreach (PlatformFileX file in files) {
                 string fileName = file.FullName;
                 if (fileName != null) {
                     int index = 0;
                     if ((index = fileName.IndexOf(this.ModelSupportFolderName)) != -1) {
                         int lastIndex = index + this.ModelSupportFolderName.Length;
-                        modelSuppportPath = new DirectoryInfo(fileName.Substring(0, lastIndex)).FullName;
+                        modelSupportPath = new DirectoryInfo(fileName.Substring(0, lastIndex)).FullName;
                         break;
                     }
                 }
             }
 
-            if (null == modelSuppportPath) {
-                modelSuppportPath = Path.Combine(Path.GetDirectoryName(this.FullName), this.ModelSupportFolderName);
+            if (null == modelSupportPath) {
+                modelSupportPath = Path.Combine(Path.GetDirectoryName(this.FullName), this.ModelSupportFolderName);
             }
 
-            return modelSuppportPath;
+            return modelSupportPath;
         }
 
         private void updateModelSupportPath(string oldName, string newName) {

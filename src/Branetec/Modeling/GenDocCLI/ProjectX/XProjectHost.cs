@@ -18,8 +18,8 @@ namespace Branetec.Modeling.GenDocCLI.ProjectX {
             set { projectGroupFile = value; }
         }
 
-        public static PlatformProjectX LoadProject(string fileName, string buildConfiguration, out string errmsg) {
-            errmsg = null;
+        public static PlatformProjectX LoadProject(string fileName, string buildConfiguration, out string resourceIdentifier) {
+            resourceIdentifier = null;
             if(ProjectGroupFile == null)
                 ProjectGroupFile = fileName;
 
@@ -36,7 +36,7 @@ namespace Branetec.Modeling.GenDocCLI.ProjectX {
 
             try {
                 if(fileName.ToLowerInvariant().EndsWith(".cbproj")) {
-                    errmsg = "error_cpp_not_supported";
+                    resourceIdentifier = "error_cpp_not_supported";
                     return null;
                 }
 
@@ -50,7 +50,7 @@ namespace Branetec.Modeling.GenDocCLI.ProjectX {
                 cfg.Define(prj.EvaluatedProperties);
                 Microsoft.Build.BuildEngine.BuildProperty type = prj.EvaluatedProperties["ProjectType"];
                 if(type != null && type.Value.StartsWith("Cpp")) {
-                    errmsg = "error_cpp_not_supported";
+                    resourceIdentifier = "error_cpp_not_supported";
                     return null;
                 }
 
@@ -58,7 +58,7 @@ namespace Branetec.Modeling.GenDocCLI.ProjectX {
                     foreach(Microsoft.Build.BuildEngine.BuildItem bf in big) {
                         switch(bf.Name) {
                             case "Projects":
-                                project = LoadProject(CombinePath(pfi.Directory.FullName, bf.Include), buildConfiguration, out errmsg) ?? project;
+                                project = LoadProject(CombinePath(pfi.Directory.FullName, bf.Include), buildConfiguration, out resourceIdentifier) ?? project;
                                 break;
                             case "DelphiCompile":
                             case "DCCReference":

@@ -95,7 +95,7 @@ namespace Branetec.Modeling.GenDocCLI.Cardboard.Config
 			return FolderGate.GetInstance().ApplicationDataDirectory;
 		}
 		
-		public static string getIDEPrefeedUILanguages()
+		public static string getIDEPreferredUILanguages()
 		{
 			return "en";
 		}
@@ -107,15 +107,15 @@ namespace Branetec.Modeling.GenDocCLI.Cardboard.Config
 		/// <returns></returns>
 		private string GetLocaleDirectory(string Directory)
 		{
-			string[] prefdedLanguages = getIDEPrefeedUILanguages().Split(new char[]{','});
+			string[] preferredLanguages = getIDEPreferredUILanguages().Split(new char[]{','});
 
 			string theCurrentPath = Directory;
 			string theTailEnd = "";
 			while(theCurrentPath!="")
 			{
-				foreach(string langPrefd in prefdedLanguages)
+				foreach(string preferredLanguage in preferredLanguages)
 				{
-					string newDirFromLang = theCurrentPath+"\\"+langPrefd+"\\"+theTailEnd;
+					string newDirFromLang = theCurrentPath+"\\"+preferredLanguage+"\\"+theTailEnd;
 					if(System.IO.Directory.Exists(newDirFromLang))
 					{
 						return newDirFromLang;

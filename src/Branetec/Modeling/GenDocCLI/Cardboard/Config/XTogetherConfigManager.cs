@@ -385,8 +385,8 @@ namespace Branetec.Modeling.GenDocCLI.Cardboard.Config
 
 			if (null != project)
 			{
-				string strProjectDircetory = Path.GetDirectoryName (project.FullName);
-				strConfigFileName = Path.ChangeExtension (Path.Combine (strProjectDircetory, project.Name) + "_project", CONFIG_FILE_EXTENSION);
+				string strProjectDirectory = Path.GetDirectoryName (project.FullName);
+				strConfigFileName = Path.ChangeExtension (Path.Combine (strProjectDirectory, project.Name) + "_project", CONFIG_FILE_EXTENSION);
 			}
 
 			return strConfigFileName;
@@ -398,11 +398,11 @@ namespace Branetec.Modeling.GenDocCLI.Cardboard.Config
 		{
 			string strConfigFileName = null;
 
-			string strProjectDircetory = Path.GetDirectoryName (ProjectFullPath);
+			string strProjectDirectory = Path.GetDirectoryName (ProjectFullPath);
 			string strProject			= Path.GetFileNameWithoutExtension (ProjectFullPath);
 
 			strConfigFileName = Path.ChangeExtension (
-				Path.Combine (strProjectDircetory, strProject) + "_project", CONFIG_FILE_EXTENSION);
+				Path.Combine (strProjectDirectory, strProject) + "_project", CONFIG_FILE_EXTENSION);
 
 			return strConfigFileName;
 		}
